@@ -122,9 +122,9 @@ namespace WelvoRix {
         }
 
         public void saveLog(string line, string logpath) {
-            if (line == "Com Port has timed out. Please check Com Port Settings and try again." |
+            if (line == "Com Port timed out. Please check Com Port settings and try again." |
                 line == "Com Port error. Check Com Port settings and try again." |
-                line == "Checksum Invalid.") {
+                line == "Checksum Invalid.\n") {
                 return;
             }
             line = Replace(line);
