@@ -79,21 +79,22 @@ class Board:
                    self.clock().strftime('%m-%d-%Y,%H:%M:%S'),
                    '%s,%d' % self.accessory if self.accessory else 'NONE'))
 
+    def frame(self, body):
+        """FF AA bus body, then the checksum over body and 0A."""
+        return bytes([0xFF, 0xAA, self.bus]) + body + bytes([checksum(body), 0x0A])
+
     def reply(self, code, data):
         """A D2 reply: FF AA bus 2D code data, checksum 0A."""
-        body = bytes([0x2D, code]) + data
-        return bytes([0xFF, 0xAA, self.bus]) + body + bytes([checksum(body), 0x0A])
+        return self.frame(bytes([0x2D, code]) + data)
 
     def answer(self, cmd, args):
         if cmd in (0xD0, 0xDF, 0xFD, 0xFA, 0xDE, 0xC9):
             text = self.sensors() if cmd == 0xD0 else self.status() if cmd == 0xC9 else self.identity[cmd]
             data = text.encode('latin-1') if isinstance(text, str) else text
-            body = bytes([self.address, len(data)]) + data
-            return bytes([0xFF, 0xAA, self.bus]) + body + bytes([checksum(body), 0x0A])
+            return self.frame(bytes([self.address, len(data)]) + data)
         if cmd == 0xD1:
             data = b''.join(self.log)
-            body = bytes([self.address]) + len(data).to_bytes(4, 'big') + data
-            return bytes([0xFF, 0xAA, self.bus]) + body + bytes([checksum(body), 0x0A])
+            return self.frame(bytes([self.address]) + len(data).to_bytes(4, 'big') + data)
         if cmd == 0xD2:
             return self.subcommand(args[0], args[1], args[2:])
         if cmd in IDENTITY:
