@@ -68,6 +68,8 @@ namespace WelvoRix.Tests
             Assert.StartsWith("Number of Bytes received: 26\n", log);
             Assert.Contains(",TEMP=,22,C,RH=,55,%,LIGHT=,300,W/M2,CO2=,400,PPM\n", log);
             Assert.Contains(",TEMP=,22.25,C,RH=,54.5,%,LIGHT=,310,W/M2,CO2=,405,PPM\n", log);
+            // read as SXW, the 26 bytes hold one 17-byte record and part of another
+            Assert.Equal(1, send("readLog", "SXW").Split('\n').Count(l => l.Contains("WINDSPEED")));
         }
 
         [Fact]

@@ -30,6 +30,7 @@ namespace WelvoRix.Tests
             byte[] record = { 12, 10, 8, 30, 5, 0x08, 0xA2, 0x15, 0x7C, 0x01, 0x2C, 0x01, 0x90, 0x00, 0x0C, 0x00, 0x5A };
             string stamp = "12-10,8:30:5,TEMP=,22.1,";
             Assert.Equal(stamp + "C,RH=,55,%,LIGHT=,300,W/M2,CO2=,400,PPM,WINDSPEED=,12,MPH,DIRECTION=,90,DEG\n", Functions.formatData(record, "SXW"));
+            Assert.Equal(Functions.formatData(record, "SXW"), Functions.formatData(record, "SXG"));
             Assert.Equal(stamp + "C,PH=,55,pH,EC=,300,uS,DO=,4,mg/L\n", Functions.formatData(record.Take(13).ToArray(), "SXH-DO"));
             Assert.Equal(stamp + "F,PH=,55,pH,EC=,300,uS,ORP=,400,mV,DO=,0.12,mg/L\n", Functions.formatData(record.Take(15).ToArray(), "GXH+"));
             Assert.Equal("Error.\n", Functions.formatData(null, "SXE"));

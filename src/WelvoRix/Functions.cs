@@ -173,7 +173,7 @@ namespace WelvoRix {
             }
             string dataString = "";
             for(int i = 0; i < data.Length;) {
-                if(i == data.Length) {
+                if(data.Length - i < (deviceType == "SXW" || deviceType == "SXG" ? 17 : deviceType == "GXH" || deviceType == "GXH+" ? 15 : 13)) {
                     break;
                 }
                 byte month = data[i];
@@ -191,7 +191,7 @@ namespace WelvoRix {
                 co2 |= data[i + 12];
                 uint wind = 0;
                 uint dir = 0;
-                if(deviceType == "SXW") {
+                if(deviceType == "SXW" || deviceType == "SXG") {
                     wind = (uint)data[i + 13] << 8;
                     wind |= data[i + 14];
                     dir = (uint)data[i + 15] <<  8;
