@@ -80,8 +80,7 @@ namespace WelvoRix {
             day = FormatString(day);
             month = FormatString(month);
 
-            string temp = month + day + year;
-            return temp;
+            return month + day + year;
         }
 
         private static string FormatString(string str) {
@@ -145,8 +144,7 @@ namespace WelvoRix {
 
                 SaveFileDialog saveFileDialog1 = new SaveFileDialog();
                 saveFileDialog1.InitialDirectory = Convert.ToString(Environment.SpecialFolder.Personal);
-                string temp = date;
-                string name = "Log_" + temp + ".csv";
+                string name = "Log_" + date + ".csv";
                 saveFileDialog1.FileName = name;
                 saveFileDialog1.Filter = "csv files (*.csv)|*.csv|All files (*.*)|*.*";
                 saveFileDialog1.FilterIndex = 0;
